@@ -6,24 +6,13 @@ using System.Timers;
 using Lanrono.Drawing;
 using Lanrono.Nodes.Dynamic;
 using Lanrono.World;
-using Lanrono.World.Mapping;
 using Lanrono.World.Nodes;
-using Lanrono.World.Pathfinding;
-using Lanrono.World.Noise;
-using NoiseConfig = Lanrono.World.Noise.ConfigMap;
 using Timer = System.Timers.Timer;
 using Font = System.Drawing.Font;
 using Lanrono.DemoTest1.Scenes;
-using imb = Lanrono.World.Mapping.ImportedModelBuilder;
 
 using Colour = System.Drawing.Color;
-using Soup.Data;
-using Lanrono.World.FileHandling.Importing;
 using Lanrono.DemoTest1.Shaders;
-using Soup.Utils;
-using Lanrono.Graphics;
-using Lanrono.World.FileHandling.Exporting;
-using Lanrono.DemoTest;
 using System.Media;
 
 namespace Lanrono.DemoTest1

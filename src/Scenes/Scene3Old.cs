@@ -1,12 +1,8 @@
 using System;
 using System.Drawing;
 using System.Numerics;
-using Soup.Utils;
 using Lanrono.Nodes.Dynamic;
 using Lanrono.World;
-using Lanrono.World.FileHandling.Exporting;
-using Lanrono.World.FileHandling.Importing;
-using Lanrono.World.Noise;
 using Lanrono.World.Nodes;
 using static System.Math;
 

@@ -2,7 +2,6 @@ using System;
 using Lanrono.DemoTest1.Shaders;
 
 using Lanrono.Drawing;
-using Lanrono.Extensions;
 using Lanrono.Nodes.Dynamic;
 using Lanrono.World;
 using Lanrono.World.Nodes;
@@ -84,7 +83,7 @@ namespace Lanrono.DemoTest1.Scenes
 			light3 = new Light(30);
 			AddChild(light3);
 
-			snazzyShader = new SnazzyTextShader("", 14, Console.WindowWidth, Console.WindowHeight, rate: 1.0f);
+			snazzyShader = new SnazzyTextShader("", 14, Console.WindowWidth, Console.WindowHeight, speed: 1.0f);
 		}
 
 		int prev_ind = 0;
