@@ -31,7 +31,14 @@ namespace Lanrono.DemoTest1
             int height = 60;
 
             Console.SetWindowSize(width, height);
-            Console.SetBufferSize(width, height);
+            try
+            {
+                Console.SetBufferSize(width, height);
+            }
+            catch (NotImplementedException)
+            {
+                // Mono can't set the buffer of a terminal; the terminal itself must be 160×60.
+            }
             Console.CursorVisible = false;
 
             var scenes = new Scene[]
