@@ -99,7 +99,7 @@ namespace Lanrono.DemoTest1.Scenes
 			float time = (float)elapsed.TotalSeconds*factor - 0.2f;
 			time *= 2;
 
-			Library.Set(LibValue.Value0, (System.Math.Pow(time * 0.3f, 1.35f) + 0.35f) * 2.5);
+			Library.Set(LibValue.Value0, (System.Math.Pow(System.Math.Max(time * 0.3f, 0f), 1.35f) + 0.35f) * 2.5);
 			lightA.Position = new System.Numerics.Vector3(0, 0, (float)_math.Sin(time)*30);
 
 			float tempTime = time;

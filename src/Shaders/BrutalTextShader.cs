@@ -69,7 +69,9 @@ namespace Lanrono.DemoTest1.Shaders
 
             // The bitmap is cleared to the frame background every call, so text from earlier
             // frames does not linger.
-            gfx.FillRectangle(new SolidBrush(frame.Background), 0, 0, frame.Width, frame.Height);
+            using var background = new SolidBrush(frame.Background);
+            using var font = new Font("Consolas", fontSize, FontStyle.Bold | FontStyle.Italic, GraphicsUnit.Pixel);
+            gfx.FillRectangle(background, 0, 0, frame.Width, frame.Height);
             float xPos = XPos;
             float yPos = YPos;
             var purple = Brushes.Purple;
@@ -78,14 +80,14 @@ namespace Lanrono.DemoTest1.Shaders
             // The upper band ends cutOffset rows below half height. Its black copy sits one pixel
             // above the purple one as a shadow.
             gfx.SetClip(new Rectangle(0, 0, frame.Width, frame.Height / 2 + cutOffset));
-            gfx.DrawString(Text, new Font("Consolas", fontSize, FontStyle.Bold | FontStyle.Italic, GraphicsUnit.Pixel), black, xPos + off * 2 + xOffset, yPos + yOffset - 1);
-            gfx.DrawString(Text, new Font("Consolas", fontSize, FontStyle.Bold | FontStyle.Italic, GraphicsUnit.Pixel), purple, xPos + off + xOffset, yPos + yOffset);
+            gfx.DrawString(Text, font, black, xPos + off * 2 + xOffset, yPos + yOffset - 1);
+            gfx.DrawString(Text, font, purple, xPos + off + xOffset, yPos + yOffset);
 
             // The lower band is drawn one pixel lower than the upper band, which leaves a visible
             // cut through the text.
             gfx.SetClip(new Rectangle(0, frame.Height / 2 + cutOffset, frame.Width, frame.Height));
-            gfx.DrawString(Text, new Font("Consolas", fontSize, FontStyle.Bold | FontStyle.Italic, GraphicsUnit.Pixel), black, xPos + off * 2 + xOffset, yPos + yOffset + 1 + 1);
-            gfx.DrawString(Text, new Font("Consolas", fontSize, FontStyle.Bold | FontStyle.Italic, GraphicsUnit.Pixel), purple, xPos - off + xOffset, yPos + yOffset + 1);
+            gfx.DrawString(Text, font, black, xPos + off * 2 + xOffset, yPos + yOffset + 1 + 1);
+            gfx.DrawString(Text, font, purple, xPos - off + xOffset, yPos + yOffset + 1);
 
             gfx.ResetClip();
             gfx.Flush();

@@ -72,7 +72,9 @@ namespace Lanrono.DemoTest1.Shaders
             if (speed == 0)
                 off = 0;
 
-            gfx.FillRectangle(new SolidBrush(frame.Background), 0, 0, frame.Width, frame.Height);
+            using var background = new SolidBrush(frame.Background);
+            using var font = new Font("Consolas", fontSize, FontStyle.Bold | FontStyle.Italic, GraphicsUnit.Pixel);
+            gfx.FillRectangle(background, 0, 0, frame.Width, frame.Height);
             float xPos = 0;
             float yPos = 0;
             var purple = Brushes.Purple;
@@ -80,11 +82,11 @@ namespace Lanrono.DemoTest1.Shaders
 
             // Upper band: rows down to half height plus cutOffset, drawn one pixel above centre.
             gfx.SetClip(new Rectangle(0, 0, frame.Width, frame.Height / 2 + cutOffset));
-            gfx.DrawString(Text, new Font("Consolas", fontSize, FontStyle.Bold | FontStyle.Italic, GraphicsUnit.Pixel), black, xPos + off * 2 + xOffset, yPos + yOffset - 1);
+            gfx.DrawString(Text, font, black, xPos + off * 2 + xOffset, yPos + yOffset - 1);
 
             // Lower band: drawn two pixels below centre, so the halves sit three pixels apart.
             gfx.SetClip(new Rectangle(0, frame.Height / 2 + cutOffset, frame.Width, frame.Height));
-            gfx.DrawString(Text, new Font("Consolas", fontSize, FontStyle.Bold | FontStyle.Italic, GraphicsUnit.Pixel), black, xPos + off * 2 + xOffset, yPos + yOffset + 1 + 1);
+            gfx.DrawString(Text, font, black, xPos + off * 2 + xOffset, yPos + yOffset + 1 + 1);
 
             gfx.ResetClip();
             gfx.Flush();
