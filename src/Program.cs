@@ -71,7 +71,7 @@ namespace Lanrono.DemoTest1
             int currentSceneIndex = 0;
 
             double prevStart = sceneTimes[currentSceneIndex];
-            double sceneStart = sceneTimes[currentSceneIndex + 1];
+            double nextSceneStart = sceneTimes[currentSceneIndex + 1];
 
             soundPlayer.PlayLooping();
 
@@ -79,7 +79,7 @@ namespace Lanrono.DemoTest1
             {
                 // At most one scene is advanced per frame. Stepping past the last scene ends the
                 // program.
-                if (now.Elapsed.TotalSeconds > sceneStart)
+                if (now.Elapsed.TotalSeconds > nextSceneStart)
                 {
                     currentSceneIndex++;
                     if (currentSceneIndex >= sceneCount)
@@ -93,7 +93,7 @@ namespace Lanrono.DemoTest1
 
                     prevStart = sceneTimes[currentSceneIndex];
                     if (currentSceneIndex + 1 < sceneCount)
-                        sceneStart = sceneTimes[currentSceneIndex + 1];
+                        nextSceneStart = sceneTimes[currentSceneIndex + 1];
                 }
 
                 var scene = scenes[currentSceneIndex];

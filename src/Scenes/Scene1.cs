@@ -61,9 +61,9 @@ namespace Lanrono.DemoTest1.Scenes
 
             // The target height eases from about 1638 at t = 0 down to 0 at t = 0.7. It stays at 0
             // once t + 0.3 is clamped to 1.
-            double zz = -(-1 - Math.Sin(-Math.Min(1, t + 0.3f) * Math.PI / 2)) * 3000;
+            double targetY = -(-1 - Math.Sin(-Math.Min(1, t + 0.3f) * Math.PI / 2)) * 3000;
 
-            Camera.SetTarget(0f, (float)zz, 0f);
+            Camera.SetTarget(0f, (float)targetY, 0f);
 
             // The camera orbits the origin at radius 450.
             Vector3 pos = new Vector3((float)Math.Sin(t * 2 + 1) * 450, 0, (float)Math.Cos(t * 2 + 1) * 450);
@@ -76,9 +76,9 @@ namespace Lanrono.DemoTest1.Scenes
             sphere2.Position = new Vector3((float)Math.Sin(tt2 * 3) * 80, 10, (float)Math.Cos(tt2 * 1) * 80);
 
             // t % 0.5 restarts every half unit, and -log spikes at each restart to give a zoom
-            // pulse. At t % 0.5 = 0.25, ro ≈ 1.386 and FOV drops by about 0.1.
-            float ro = (float)Math.Max(0.2, -Math.Log(t % 0.5f));
-            Camera.SetFieldOfView(1.5655639f - ro * 0.072f);
+            // pulse. At t % 0.5 = 0.25, pulse ≈ 1.386 and FOV drops by about 0.1.
+            float pulse = (float)Math.Max(0.2, -Math.Log(t % 0.5f));
+            Camera.SetFieldOfView(1.5655639f - pulse * 0.072f);
 
             float endTime = 16;
 

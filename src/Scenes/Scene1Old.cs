@@ -70,9 +70,9 @@ namespace Lanrono.DemoTest1.Scenes
             Library.Set(LibValue.Scene02, Math.Pow(t * 0.7f, 2.58f));
 
             // The target height falls to 0 once t reaches 0.4.
-            double zz = -(-1 - Math.Sin(-Math.Min(1, t + 0.6f) * Math.PI / 2)) * 3000;
+            double targetY = -(-1 - Math.Sin(-Math.Min(1, t + 0.6f) * Math.PI / 2)) * 3000;
 
-            Camera.SetTarget(0f, (float)zz, 0f);
+            Camera.SetTarget(0f, (float)targetY, 0f);
 
             float tf = 1.067f;
             // The x term runs at twice the frequency of z, giving a figure-of-eight path with
@@ -97,8 +97,8 @@ namespace Lanrono.DemoTest1.Scenes
             anchor.Rotation = new Vector3(tt4, 0, -0.7f);
 
             // Zoom pulse as in Scene1, but every 0.25 units of t.
-            float ro = (float)Math.Max(0.2, -Math.Log(t % 0.25f));
-            Camera.SetFieldOfView(1.5655639f - ro * 0.072f);
+            float pulse = (float)Math.Max(0.2, -Math.Log(t % 0.25f));
+            Camera.SetFieldOfView(1.5655639f - pulse * 0.072f);
 
             float endTime = 15;
 

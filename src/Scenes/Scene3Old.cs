@@ -50,16 +50,16 @@ namespace Lanrono.DemoTest1.Scenes
             }
             else if (t < 15)
             {
-                var od = t - 12;
+                var delta = t - 12;
 
-                // lll stays 0 until od = 2. Because od stays below 3 in this branch, it only falls
-                // to about cos(0.15π) - 1 ≈ -0.109, putting the target near y = -2180.
-                float lll = (float)Cos(Min(1, Max(0, (od - 2) * 0.3f)) * Math.PI / 2) - 1;
+                // targetDrop stays 0 until delta = 2. Because delta stays below 3 in this branch, it
+                // only falls to about cos(0.15π) - 1 ≈ -0.109, putting the target near y = -2180.
+                float targetDrop = (float)Cos(Min(1, Max(0, (delta - 2) * 0.3f)) * Math.PI / 2) - 1;
 
-                // Height is tan(sin(od))·300·od. Since sin ≤ 1, tan stays below tan(1) ≈ 1.56. At
-                // od = 1 the height is about 335.
-                Camera.SetPosition(150 - od * 10, (float)Tan(Sin(od * 1)) * 300 * (od), 150 - od * 10);
-                Camera.SetTarget(0, lll * 20000, 0);
+                // Height is tan(sin(delta))·300·delta. Since sin ≤ 1, tan stays below tan(1) ≈ 1.56.
+                // At delta = 1 the height is about 335.
+                Camera.SetPosition(150 - delta * 10, (float)Tan(Sin(delta * 1)) * 300 * (delta), 150 - delta * 10);
+                Camera.SetTarget(0, targetDrop * 20000, 0);
             }
             else if (t < 100)
             {

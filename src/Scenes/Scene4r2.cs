@@ -81,17 +81,17 @@ namespace Lanrono.DemoTest1.Scenes
 
             // The 1/(time/3) term pulls the camera in from far away; at time 0 it is infinite, so
             // the 0.25 offset above keeps the first frame finite.
-            Vector3 lol = new Vector3(-55.0f - 1.0f / (time / 3) * 10, -55.0f - 1.0f / (time / 3) * 10, -55.0f - 1.0f / (time / 3) * 10);
-            Camera.SetPosition(lol);
+            Vector3 cameraPosition = new Vector3(-55.0f - 1.0f / (time / 3) * 10, -55.0f - 1.0f / (time / 3) * 10, -55.0f - 1.0f / (time / 3) * 10);
+            Camera.SetPosition(cameraPosition);
 
             // Same falloff as the camera but on realTime, so the ball settles toward z 70 at a
             // different rate.
             ball1.Position = new Vector3(0.0f, 0.0f, 70.0f + 1.0f / (realTime / 3) * 10);
 
-            float xxx = 0.0f;
+            float basFov = 0.0f;
 
-            // With xxx fixed at 0 this leaves the field of view at its initial value.
-            Camera.SetFieldOfView(1.5655639f - xxx * 0.1f);
+            // With basFov fixed at 0 this leaves the field of view at its initial value.
+            Camera.SetFieldOfView(1.5655639f - basFov * 0.1f);
 
             Camera.Update();
         }

@@ -6,8 +6,6 @@ using Lanrono.Nodes.Dynamic;
 using Lanrono.World;
 using Lanrono.World.Nodes;
 
-using _math = System.Math;
-
 namespace Lanrono.DemoTest1.Scenes
 {
 	public class Scene5:Scene
@@ -99,16 +97,16 @@ namespace Lanrono.DemoTest1.Scenes
 			float time = (float)elapsed.TotalSeconds*factor - 0.2f;
 			time *= 2;
 
-			Library.Set(LibValue.Value0, (System.Math.Pow(System.Math.Max(time * 0.3f, 0f), 1.35f) + 0.35f) * 2.5);
-			lightA.Position = new System.Numerics.Vector3(0, 0, (float)_math.Sin(time)*30);
+			Library.Set(LibValue.Value0, (Math.Pow(Math.Max(time * 0.3f, 0f), 1.35f) + 0.35f) * 2.5);
+			lightA.Position = new System.Numerics.Vector3(0, 0, (float)Math.Sin(time)*30);
 
 			float tempTime = time;
 			// The three lights share one elliptical orbit, offset by 0.8 time units each.
-			light1.Position = new System.Numerics.Vector3((float)_math.Sin(tempTime * 2) * 50, (float)_math.Cos(tempTime * 2) * 30, 0);
+			light1.Position = new System.Numerics.Vector3((float)Math.Sin(tempTime * 2) * 50, (float)Math.Cos(tempTime * 2) * 30, 0);
 			tempTime = time - 0.8f;
-			light2.Position = new System.Numerics.Vector3((float)_math.Sin(tempTime * 2) * 50, (float)_math.Cos(tempTime * 2) * 30, 0);
+			light2.Position = new System.Numerics.Vector3((float)Math.Sin(tempTime * 2) * 50, (float)Math.Cos(tempTime * 2) * 30, 0);
 			tempTime = time - 1.6f;
-			light3.Position = new System.Numerics.Vector3((float)_math.Sin(tempTime * 2) * 50, (float)_math.Cos(tempTime * 2) * 30, 0);
+			light3.Position = new System.Numerics.Vector3((float)Math.Sin(tempTime * 2) * 50, (float)Math.Cos(tempTime * 2) * 30, 0);
 
 
 			// Palette steps every 3 units of time, wrapping over the list; negative time early on
@@ -141,13 +139,13 @@ namespace Lanrono.DemoTest1.Scenes
 				}
 				// Caption changes every 2 units of time, so index 2 (time 4.37 to 6) shows the
 				// blank third entry and "code:" appears at time 6.
-				var _t = (int)_math.Floor((time + 0) / 2);
-				if (_t >= 0)
+				var captionIndex = (int)Math.Floor((time + 0) / 2);
+				if (captionIndex >= 0)
 				{
-					var _newText = texts[_t%texts.Length];
-					if (snazzyShader.Text != _newText)
+					var newText = texts[captionIndex%texts.Length];
+					if (snazzyShader.Text != newText)
 					{
-						snazzyShader.Text = _newText;
+						snazzyShader.Text = newText;
 					}
 				}
 			}
@@ -166,7 +164,7 @@ namespace Lanrono.DemoTest1.Scenes
 			}
 
 
-			Camera.SetFieldOfView((float)_math.Sin(time) / 7 + 1.3f);
+			Camera.SetFieldOfView((float)Math.Sin(time) / 7 + 1.3f);
 			Camera.Update();
 		}
 	}

@@ -57,9 +57,9 @@ namespace Lanrono.DemoTest1.Scenes
 
             // Zero until time 41; after that the tangent sends the pipe far away within a beat,
             // just before the scene ends at 42.
-            double stagi = Math.Tan(Math.Max(41.0f, time) - 41.0f) * 2500.0;
+            double pipeZ = Math.Tan(Math.Max(41.0f, time) - 41.0f) * 2500.0;
 
-            pipe1.Position = new Vector3(0, 0, (float)stagi);
+            pipe1.Position = new Vector3(0, 0, (float)pipeZ);
 
             if (time > 42.0f)
             {

@@ -58,8 +58,8 @@ namespace Lanrono.DemoTest1.Scenes
 
             // Divides by time; near zero crossing the target X jumps to huge values or flips sign,
             // and at exactly zero it is infinite.
-            float xxx = 1.0f / (time / 64.0f) * 1.5f;
-            Camera.SetTarget(xxx, 0, 0);
+            float targetX = 1.0f / (time / 64.0f) * 1.5f;
+            Camera.SetTarget(targetX, 0, 0);
 
             float asmFov = (float)Math.Abs(Math.Sin(time / 3.0f)) * 1.2f + 1.5f;
 

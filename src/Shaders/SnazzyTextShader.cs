@@ -58,12 +58,12 @@ namespace Lanrono.DemoTest1.Shaders
 
         public override Frame Progress(Frame frame, TimeSpan time)
         {
-            float d = 59f / 60f;
-            float dDelay = 1.8f;
+            float factor = 59f / 60f;
+            float delay = 1.8f;
             // off = tan(x·π/2 + π/2) with x = (t + 1.8)·59/60 at speed 1. It passes zero at odd x,
             // e.g. t ≈ 1.25 s. It shoots to infinity at even x, e.g. t ≈ 0.23 s, about every 2.03
             // s.
-            float off = (float)Math.Tan((float)((time.TotalSeconds + dDelay) * d * 1) * Math.PI / 2 * speed + Math.PI / 2);
+            float off = (float)Math.Tan((float)((time.TotalSeconds + delay) * factor * 1) * Math.PI / 2 * speed + Math.PI / 2);
             // Small offsets near each zero crossing snap to 0, so the two bands lock into place
             // for a moment.
             if (Math.Abs(off) < 0.2)
