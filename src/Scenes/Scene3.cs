@@ -86,7 +86,7 @@ namespace Lanrono.DemoTest1.Scenes
 
             // Sawtooth with a 0.05 period, amplitude 5 scaled by (t/10)^4/10; at t 10 it is scaled
             // by 0.1, so shake is negligible early and strong late.
-            float tx = ((time % 0.05f) * 100) * (0 + (float)Math.Pow(time / 10, 4) / 10.0f);
+            float tx = ((time % 0.05f) * 100) * ((float)Math.Pow(time / 10, 4) / 10.0f);
             textShader.XPos = tx * 0.2f;
             textShader.YPos = tx * 0.1f;
 
@@ -128,7 +128,7 @@ namespace Lanrono.DemoTest1.Scenes
 
                 // Index grows as (t/3) squared from 7 halved beats on; at preTime 6 it is 4, and
                 // modulo wraps past the end of the list.
-                int index = (int)Math.Floor(Math.Pow(preTime / 3.0f, 2) / 1.0);
+                int index = (int)Math.Floor(Math.Pow(preTime / 3.0f, 2));
 
                 textShader.Text = texts[index % texts.Length];
             }

@@ -38,7 +38,7 @@ namespace Lanrono.DemoTest1.Scenes
         public override void UpdateScene(TimeSpan elapsed)
         {
             // t is plain seconds since the scene started.
-            float t = (float)elapsed.TotalSeconds * 1 + 0.0f;
+            float t = (float)elapsed.TotalSeconds;
             // Scene04 is fed raw seconds every frame.
             Library.Set(LibValue.Scene04, t);
 
@@ -58,7 +58,7 @@ namespace Lanrono.DemoTest1.Scenes
 
                 // Height is tan(sin(delta))·300·delta. Since sin ≤ 1, tan stays below tan(1) ≈ 1.56.
                 // At delta = 1 the height is about 335.
-                Camera.SetPosition(150 - delta * 10, (float)Tan(Sin(delta * 1)) * 300 * (delta), 150 - delta * 10);
+                Camera.SetPosition(150 - delta * 10, (float)Tan(Sin(delta)) * 300 * delta, 150 - delta * 10);
                 Camera.SetTarget(0, targetDrop * 20000, 0);
             }
             else if (t < 100)

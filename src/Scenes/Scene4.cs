@@ -82,7 +82,7 @@ namespace Lanrono.DemoTest1.Scenes
 
             Library.Set(LibValue.Time, time);
 
-            Library.Set(LibValue.Beat, realTime * 1.0f);
+            Library.Set(LibValue.Beat, realTime);
 
             // Uses realTime so each recipe lasts 2 beats; the list must not be empty.
             int recipeIndex = (int) ((realTime / 2.0f) % recipes.Count);

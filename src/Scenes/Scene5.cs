@@ -139,7 +139,7 @@ namespace Lanrono.DemoTest1.Scenes
 				}
 				// Caption changes every 2 units of time, so index 2 (time 4.37 to 6) shows the
 				// blank third entry and "code:" appears at time 6.
-				var captionIndex = (int)Math.Floor((time + 0) / 2);
+				var captionIndex = (int)Math.Floor(time / 2);
 				if (captionIndex >= 0)
 				{
 					var newText = texts[captionIndex%texts.Length];
@@ -152,7 +152,7 @@ namespace Lanrono.DemoTest1.Scenes
 			else if (time>20 && time<21)
 			{
 				// A new fade shader is created on every update while time is between 20 and 21.
-				Shader = new FadeInShader((23f) * factor, (22f) * factor);
+				Shader = new FadeInShader(23f * factor, 22f * factor);
 			}
 
 

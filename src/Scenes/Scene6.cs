@@ -37,7 +37,7 @@ namespace Lanrono.DemoTest1.Scenes
         public override void UpdateScene(TimeSpan elapsed)
         {
             // Plain seconds here, not beats, so this scene does not follow the music's tempo.
-            float time = (float)elapsed.TotalSeconds * 1.0f;
+            float time = (float)elapsed.TotalSeconds;
 
             Library.Set(LibValue.Time, time);
 

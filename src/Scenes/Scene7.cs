@@ -46,7 +46,7 @@ namespace Lanrono.DemoTest1.Scenes
 
             Library.Set(LibValue.Time, time);
 
-            Library.Set(LibValue.Beat, time * 0.83f + 0.0f);
+            Library.Set(LibValue.Beat, time * 0.83f);
 
             // Z rotation grows with time to the 1.5 power, so the spin speeds up over the scene.
             pipe1.Rotation = new Vector3((float)(Math.PI / 2.0f) + time * 0.008f, time * 0.004f, (float)(Math.PI / 2.0f) - (float)Math.Pow(time * 0.3f, 1.5f));

@@ -63,7 +63,7 @@ namespace Lanrono.DemoTest1.Shaders
             // off = tan(x·π/2 + π/2) with x = (t + 1.8)·59/60 at speed 1. It passes zero at odd x,
             // e.g. t ≈ 1.25 s. It shoots to infinity at even x, e.g. t ≈ 0.23 s, about every 2.03
             // s.
-            float off = (float)Math.Tan((float)((time.TotalSeconds + delay) * factor * 1) * Math.PI / 2 * speed + Math.PI / 2);
+            float off = (float)Math.Tan((float)((time.TotalSeconds + delay) * factor) * Math.PI / 2 * speed + Math.PI / 2);
             // Small offsets near each zero crossing snap to 0, so the two bands lock into place
             // for a moment.
             if (Math.Abs(off) < 0.2)
@@ -77,7 +77,6 @@ namespace Lanrono.DemoTest1.Shaders
             gfx.FillRectangle(background, 0, 0, frame.Width, frame.Height);
             float xPos = 0;
             float yPos = 0;
-            var purple = Brushes.Purple;
             var black = Brushes.Black;
 
             // Upper band: rows down to half height plus cutOffset, drawn one pixel above centre.
